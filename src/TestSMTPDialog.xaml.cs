@@ -67,9 +67,14 @@ namespace Sage.STO.TestSMTPMail
             Cursor original = this.Cursor;
             this.Cursor = Cursors.Wait;
             this.ServerName = this.txtSMTPServerName.Text;
-            // Throws FormatException on an empty or non-numeric port and OverflowException past
-            // Int32 range, before anything is sent; neither is caught here.
-            this.Port = Convert.ToInt32(this.txtSMTPServerPort.Text);
+            int port;
+            if (!int.TryParse(this.txtSMTPServerPort.Text, out port))
+            {
+                MessageBox.Show("SMTP Server Port must be a whole number");
+                this.Cursor = original;
+                return;
+            }
+            this.Port = port;
             this.AccountName = this.txtUserName.Text;
             this.Password = this.txtPassword.Password;
             this.FromAddress = string.IsNullOrEmpty(this.txtFromAddress.Text) ? string.Format("DoNotReply@{0}", this.GetDomain(this.ServerName)) : this.txtFromAddress.Text;
@@ -134,12 +139,18 @@ namespace Sage.STO.TestSMTPMail
                     message.SubjectEncoding = System.Text.Encoding.UTF8;
                     // Synchronous send on the UI thread, so the window does not respond until the
                     // server answers or the client times out.
-                    smtpClient.Send(message);
+                    using (smtpClient)
+                    using (message)
+                        smtpClient.Send(message);
                 }
                 catch (ArgumentNullException ane)
                 {
                     Trace.WriteLine(String.Format("From, To, or message is a null reference. Exception: {0}", ane));
                     MessageBox.Show(String.Format("From, To, or message is a null reference. Exception: {0}", ane));
+                }
+                catch (FormatException fe)
+                {
+                    MessageBox.Show(String.Format("From or To is not a valid email address. Exception: {0}", fe));
                 }
                 catch (ArgumentOutOfRangeException aore)
                 {
