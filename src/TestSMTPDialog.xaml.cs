@@ -203,8 +203,7 @@ namespace Sage.STO.TestSMTPMail
             // With no dot, IndexOf returns -1 and Substring(0) returns the whole name, e.g.
             // "mailhost" gives "mailhost". With a leading dot only that dot is dropped.
             int index = serverName.IndexOf(".", 0);
-            string retval = serverName.Substring(index + 1);
-            return retval;
+            return serverName.Substring(index + 1);
         }
     }
 }
